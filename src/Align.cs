@@ -1,4 +1,5 @@
 using December;
+using UnityEngine;
 
 /// <summary>
 /// Enumeration block with a fixed 120x30 size applied on compose.

@@ -85,7 +85,7 @@ public class DragEnumeration : DragSolver
 		}
 		else
 		{
-			Content = v;
+			Content = Number64.One * Index;
 			var si = (int)Content.AsNumber;
 			dd.value = si;
 		}

@@ -6,6 +6,47 @@ using UnityEngine;
 using December;
 
 /// <summary>
+/// Base of every block: its token, its value and the hooks that each kind of block overrides.
+/// </summary>
+public class DragSolver : MonoBehaviour
+{
+	public long TokenIndex;
+	public long BaseTokenIndex;
+	public bool isDragSrc;
+	public bool canDrag;
+	public IMemory Content;
+
+	/// <summary>
+	/// The DragToken name that DragText's "t:" reads back.
+	/// </summary>
+	public string TokenName => ((DragToken)TokenIndex).ToString();
+	public RectTransform Shape => transform as RectTransform;
+
+	public virtual void OnCompose()
+	{
+	}
+
+	public virtual void OnLoad(IMemory v)
+	{
+		Content = v;
+	}
+
+	public virtual string Serial()
+	{
+		return $"t:{TokenName} x:{Shape.position.x} y:{Shape.position.y} d:{gameObject.name}";
+	}
+
+	public virtual void OnValueChanged()
+	{
+	}
+
+	public virtual List<long> Compile()
+	{
+		return new List<long>();
+	}
+}
+
+/// <summary>
 /// Compile yields an empty code list.
 /// </summary>
 public class CalcExpression : DragSolver
