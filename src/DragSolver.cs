@@ -188,6 +188,18 @@ public class Inscription
 	}
 
 	/// <summary>
+	/// Shrinks src by change and moves every key to the place its token has in the shorter text.
+	/// </summary>
+	string Shrink(string src, Func<string, string> change)
+	{
+		var moved = Nodes.ToList();
+		Nodes.Clear();
+		foreach (var node in moved)
+			Nodes.Add(change(src.Substring(0, node.Key)).Length, node.Value);
+		return change(src);
+	}
+
+	/// <summary>
 	/// Order matters: strings, then [[global]], then [local] references, then whitespace removal,
 	/// numbers, operators, and finally any leftover run becomes a plain Reference.
 	/// </summary>
@@ -202,15 +214,15 @@ public class Inscription
 		var dst = CompileAndReplace(pure, "\".*?\"", Symbol.Text, 1, 2);
 		Console.WriteLine(dst);
 
-		dst = dst.Replace("\\[", LeftBrck.ToString()).Replace("\\]", RightBrck.ToString());
+		dst = Shrink(dst, s => s.Replace("\\[", LeftBrck.ToString()).Replace("\\]", RightBrck.ToString()));
 		var gDst = CompileAndReplace(dst, @"\[\[.*?\]\]", Symbol.GlobalReference, 2, 4);
 		Console.WriteLine(gDst);
 		var lDst = CompileAndReplace(gDst, @"\[.*?\]", Symbol.LocalReference, 1, 2);
 		Console.WriteLine(lDst);
 
 		// Whitespace is removed only after strings and references are consumed, so spaces inside
-		// them survive. Keys after this point are indices in the clipped text, not in src.
-		var clip = Regex.Replace(lDst, @"[ \f\n\t\r\v\u3000]+", "");
+		// them survive; their keys move with it, so every key is a place in the clipped text.
+		var clip = Shrink(lDst, s => Regex.Replace(s, @"[ \f\n\t\r\v\u3000]+", ""));
 		var nDst = CompileAndReplace(clip, @"[0-9]+(\.[0-9]+)?", Symbol.Value, 0, 0);
 		Console.WriteLine(nDst);
 
@@ -218,7 +230,7 @@ public class Inscription
 		Console.WriteLine(oDst);
 
 		var rDst = CompileAndReplace(oDst, @"[^\xFF]+", Symbol.Reference, 0, 0);
-		Console.WriteLine(dst);
+		Console.WriteLine(rDst);
 
 		/* 算术优先级
 		第一级：^
@@ -234,6 +246,24 @@ public class Inscription
 		当括中有两个以上的内容，其必然包含逗号
 		当出现了逗号或括号，有可能构成数组、多元操作的参数组
 		*/
+
+		// The level of the operator at place k, by 算术优先级; what is no operator waits for nothing.
+		int Level(int k)
+		{
+			if (k < 0 || k >= Nodes.Count)
+				return int.MaxValue;
+			switch (Nodes.Values[k].Operator)
+			{
+				case Symbol.Power: return 1;
+				case Symbol.Multiply:
+				case Symbol.Devide:
+				case Symbol.Modulus: return 3;
+				case Symbol.Add:
+				case Symbol.Minus: return 4;
+				case Symbol.Concat: return 5;
+				default: return int.MaxValue;
+			}
+		}
 
 		var isAnyDone = false;
 		// Passes repeat until none reduces anything, so "2^3*4" folds ^ first, then * on the next
@@ -288,6 +318,9 @@ public class Inscription
 				if (!right.IsTerm)
 					continue;   // 负号后跟着的不是词组
 
+				if (Level(i + 2) < 2)
+					continue;   // the ^ after it goes first
+
 				var term= new GTreeNode(Symbol.Term, new MEmpty());
 				// Child order is operand then Negate, matching the postfix layout.
 				term.Terms = new GTreeNode[2] {right, new GTreeNode(Symbol.Negate, new MEmpty()) };
@@ -314,6 +347,10 @@ public class Inscription
 				if (!left.IsTerm || !right.IsTerm)
 					continue;
 
+				// An operand that a higher operator beside it still waits for is left to it.
+				if (Level(i - 2) < 3 || Level(i + 2) < 3)
+					continue;
+
 				var term = new GTreeNode(Symbol.Term, new MEmpty());
 				term.Terms = new GTreeNode[3] { left, right, com };
 				Nodes.Remove(l);
@@ -321,6 +358,7 @@ public class Inscription
 				Nodes.Remove(r);
 				Nodes.Add(m, term);
 
+				i--;
 				isAnyDone = true;
 			}
 
@@ -340,6 +378,9 @@ public class Inscription
 				if (!left.IsTerm || !right.IsTerm)
 					continue;
 
+				if (Level(i - 2) < 4 || Level(i + 2) < 4)
+					continue;
+
 				var term = new GTreeNode(Symbol.Term, new MEmpty());
 				term.Terms = new GTreeNode[3] { left, right, com };
 				Nodes.Remove(l);
@@ -347,6 +388,7 @@ public class Inscription
 				Nodes.Remove(r);
 				Nodes.Add(m, term);
 
+				i--;
 				isAnyDone = true;
 			}
 			// .4.5 数组定义 ()
@@ -372,6 +414,35 @@ public class Inscription
 				Nodes.Remove(r);
 				Nodes.Add(m, term);
 
+				isAnyDone = true;
+			}
+
+			// .5 & 运算
+			for (int i = 1; i < Nodes.Keys.Count - 1; i++)
+			{
+				var l = Nodes.Keys[i - 1];
+				var r = Nodes.Keys[i + 1];
+				var m = Nodes.Keys[i];
+				var left = Nodes[l];
+				var right = Nodes[r];
+				var com = Nodes[m];
+
+				if (com.Operator != Symbol.Concat)
+					continue;
+
+				if (!left.IsTerm || !right.IsTerm)
+					continue;
+
+				if (Level(i - 2) < 5 || Level(i + 2) < 5)
+					continue;
+
+				var term = new GTreeNode(Symbol.Term, new MEmpty());
+				term.Terms = new GTreeNode[3] { left, right, com };
+				Nodes.Remove(l);
+				Nodes.Remove(m);
+				Nodes.Remove(r);
+				Nodes.Add(m, term);
+				i--;
 				isAnyDone = true;
 			}
 
@@ -409,8 +480,8 @@ public class Inscription
 							{
 								midKeys.Clear();
 								midNodes.Clear();
-								// On a malformed body, scanning resumes past the closing brace.
-								i += j;
+								// On a body not reduced yet, scanning goes on at the next node, so an
+								// inner set is still visited.
 								failed = true;
 								break;
 							}
@@ -422,7 +493,6 @@ public class Inscription
 							{
 								midKeys.Clear();
 								midNodes.Clear();
-								i += j;
 								failed = true;
 								break;
 							}
