@@ -10,7 +10,7 @@ namespace December
 		public float[] Rgba;
 
 		public Number64 AsNumber => 0;
-		public string AsString => string.Join(",", Rgba);
+		public string AsString => string.Join(",", System.Array.ConvertAll(Rgba, c => c.ToString(CultureInfo.InvariantCulture)));
 
 		public static MColor Deserialize(string s)
 		{
