@@ -223,7 +223,9 @@ public class Inscription
 		// Whitespace is removed only after strings and references are consumed, so spaces inside
 		// them survive; their keys move with it, so every key is a place in the clipped text.
 		var clip = Shrink(lDst, s => Regex.Replace(s, @"[ \f\n\t\r\v\u3000]+", ""));
-		var nDst = CompileAndReplace(clip, @"[0-9]+(\.[0-9]+)?", Symbol.Value, 0, 0);
+		// A number starts the text or follows an operator or consumed text; digits in a name stay
+		// in its Reference.
+		var nDst = CompileAndReplace(clip, @"(?<![^\xFF&+\-*/%^(),{}])[0-9]+(\.[0-9]+)?", Symbol.Value, 0, 0);
 		Console.WriteLine(nDst);
 
 		var oDst = CompileOperators(nDst);

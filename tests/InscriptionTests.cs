@@ -33,6 +33,7 @@ public class InscriptionTests
 	[Theory]
 	[InlineData("1-2-3-4", "1 2 Minus 3 Minus 4 Minus")]
 	[InlineData("1+2*3*4", "1 2 3 Multiply 4 Multiply Add")]
+	[InlineData("x1*y2+3", "x1 y2 Multiply 3 Add")]
 	[InlineData("(1+2)*3+4", "1 2 Add 3 Multiply 4 Add")]
 	[InlineData("3*2^(1)", "3 2 1 Power Multiply")]
 	[InlineData("-2^(1)", "2 1 Power Negate")]
