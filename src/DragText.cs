@@ -36,7 +36,7 @@ public struct DragText
 				if (DragManager.AllDragTokens.ContainsKey(head))
 					Index = DragManager.AllDragTokens[head];
 				else
-					Index = 1L;
+					Index = (long)DragToken.Reference;
 				continue;
 			}
 

@@ -101,7 +101,7 @@ public class EditorTests
 		Assert.Equal("Group", text.MultiName);
 
 		var other = new DragText(new[] { "t:Nothing", "v:(o)" });
-		Assert.Equal(1L, other.Index);
+		Assert.Equal((long)DragToken.Reference, other.Index);
 		Assert.Null(other.Data);
 	}
 
