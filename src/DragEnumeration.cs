@@ -86,8 +86,7 @@ public class DragEnumeration : DragSolver
 		else
 		{
 			Content = Number64.One * Index;
-			var si = (int)Content.AsNumber;
-			dd.value = si;
+			dd.value = (int)Content.AsNumber;
 		}
 		WithOperate = true;
 	}
