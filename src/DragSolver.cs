@@ -135,6 +135,11 @@ public class Inscription
 	public static char RightBrck => 'ü';
 
 	/// <summary>
+	/// The operator chars, escaped for a regex character class; numbers and operators both read them.
+	/// </summary>
+	static string OperatorChars => @"&+\-*/%^(),{}";
+
+	/// <summary>
 	/// offset and offlen strip delimiters, e.g. "[ab]" with offset 1 and offlen 2 gives "ab".
 	/// </summary>
 	public string CompileAndReplace(string src, string pattern, Symbol syb, int offset, int offlen)
@@ -172,7 +177,7 @@ public class Inscription
 	/// </summary>
 	public string CompileOperators(string src)
 	{
-		var matches = Regex.Matches(src, @"[&+\-*/%^(),{}]");
+		var matches = Regex.Matches(src, $"[{OperatorChars}]");
 		var dst = src.ToCharArray();
 
 		foreach(Match match in matches)
@@ -225,7 +230,7 @@ public class Inscription
 		var clip = Shrink(lDst, s => Regex.Replace(s, @"[ \f\n\t\r\v\u3000]+", ""));
 		// A number starts the text or follows an operator or consumed text; digits in a name stay
 		// in its Reference.
-		var nDst = CompileAndReplace(clip, @"(?<![^\xFF&+\-*/%^(),{}])[0-9]+(\.[0-9]+)?", Symbol.Value, 0, 0);
+		var nDst = CompileAndReplace(clip, $@"(?<![^\xFF{OperatorChars}])[0-9]+(\.[0-9]+)?", Symbol.Value, 0, 0);
 		Console.WriteLine(nDst);
 
 		var oDst = CompileOperators(nDst);
